@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class PlayerPositionSwitcher : MonoBehaviour {
+
+	//that will switch the player to different place on load of game
+	public Transform[] randomPoints;
+
+	void Awake(){
+		int rand = Random.Range(0,randomPoints.Length);
+		this.transform.position = randomPoints[rand].position;
+		this.transform.localEulerAngles = 
+		new Vector3(randomPoints[rand].localEulerAngles.x,
+		randomPoints[rand].localEulerAngles.y,
+		randomPoints[rand].localEulerAngles.z);
+	}
+}
