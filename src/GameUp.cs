@@ -340,10 +340,10 @@ public class GameUp : MonoBehaviour
 
     public void collectReward()
     {
-        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward"));
-        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward"));
-        // counter is 1, or 2 after a completed doubling video, so the score is doubled only here;
-        // cash and gold are added at the base amounts.
+        // counter is 1, or 2 after a completed doubling video, so cash, gold and score are credited
+        // as the screen shows them.
+        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward") * counter);
+        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward") * counter);
         GameC.UpdateScore( (PlayerPrefs.GetInt("PlayerGameScore") * counter));
         GamePlayController.isOver = false;
         reset();

@@ -55,9 +55,9 @@ public class GunStore : MonoBehaviour {
 	void Start () {
         GunData = FindObjectOfType<GameDataReader>();
         GC = FindObjectOfType<GameController>();
-        // Only rifle names get an "unpurchased" default; a sniper with no status key reads as an
-        // empty string and so falls into the equip branches.
-        foreach (Sprite spr in RifleSprites)
+        // Rifle and sniper names get an "unpurchased" default, so each must be bought before it
+        // can be equipped.
+        foreach (Sprite spr in System.Linq.Enumerable.Concat(RifleSprites, SniperSprites))
         {
             if (!PlayerPrefs.HasKey(spr.name + "_status"))
             {

@@ -87,6 +87,10 @@ public class GunStoreController : MonoBehaviour {
                     PlayerPrefs.SetString(stat.GunName, "NON");
                 }
             }
+            if (!PlayerPrefs.HasKey(stat.GunName + "_Skin"))
+            {
+                PlayerPrefs.SetString(stat.GunName + "_Skin", "NON");
+            }
         }
 
     }
