@@ -319,7 +319,7 @@ public static class Scenes
         weapons.AddComponent<InputControl>().playerWeapons = held;
         weapons.AddComponent<MainMenu>().playerWeapons = held;
         InGameController inGame = weapons.AddComponent<InGameController>();
-        inGame.ref_GunSelectionScript = Add<GunSelectionScript>("GunSelection", player);
+        inGame.ref_GunSelectionScript = weapons.AddComponent<GunSelectionScript>();
         inGame.cameraconroller = control;
         inGame.visiblebody = body;
 

@@ -23,6 +23,11 @@ public class GameController : MonoBehaviour
     {
         currentLvl = PlayerPrefs.GetInt("current_level", 1);
         nextTargetXp = currentLvl * 100;
+        ShowCash();
+    }
+
+    void ShowCash()
+    {
         cashTxt.text = PlayerPrefs.GetInt("total_cash").ToString();
     }
 
@@ -61,19 +66,19 @@ public class GameController : MonoBehaviour
     public void UpdateCash(int amount)
     {
         PlayerPrefs.SetInt("total_cash", PlayerPrefs.GetInt("total_cash") + amount);
-        cashTxt.text = PlayerPrefs.GetInt("total_cash").ToString();
+        ShowCash();
     }
 
     public void UpdateGold(int amount)
     {
         PlayerPrefs.SetInt("total_gold", PlayerPrefs.GetInt("total_gold") + amount);
-        cashTxt.text = PlayerPrefs.GetInt("total_cash").ToString();
+        ShowCash();
     }
 
     public void UpdateScore(int amount)
     {
         PlayerPrefs.SetInt("total_score", PlayerPrefs.GetInt("total_score") + amount);
-        cashTxt.text = PlayerPrefs.GetInt("total_cash").ToString();
+        ShowCash();
     }
 
     /// <summary>
@@ -90,7 +95,7 @@ public class GameController : MonoBehaviour
         }
         PlayerPrefs.SetInt("total_xp", xp);
         PlayerPrefs.SetInt("current_level", currentLvl);
-        cashTxt.text = PlayerPrefs.GetInt("total_cash").ToString();
+        ShowCash();
     }
 
     public bool buyFromCash(int price)
