@@ -118,6 +118,18 @@ public class GamePlayTests
     }
 
     [Fact]
+    public void WallBetweenShieldsFromTheBlast()
+    {
+        using Launch game = Play();
+        GameObject wall = new GameObject("Wall") { layer = 10 };
+        wall.transform.position = new Vector3(15, 0, -12.5f);
+        wall.AddComponent<BoxCollider>().size = new Vector3(3, 3, 0.5f);
+        game.Do("chickendeath.ApplyDamage 100", "wait 10");
+        Assert.Equal(0f, game.Find<BreakableObject>().hitPoints);
+        Assert.Equal(100f, game.Find<CharacterDamage>().hitPoints);
+    }
+
+    [Fact]
     public void PooledExplosiveIsRecycled()
     {
         using Launch game = Play();

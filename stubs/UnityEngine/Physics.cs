@@ -77,14 +77,13 @@ namespace UnityEngine
         /// <summary>Where along the ray the box is entered, or null; a ray that starts inside a box does not hit it.</summary>
         static float? Enter(Vector3 o, Vector3 d, Vector3 centre, Vector3 half)
         {
+            float[] origin = { o.x, o.y, o.z }, way = { d.x, d.y, d.z }, mid = { centre.x, centre.y, centre.z }, size = { half.x, half.y, half.z };
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
-                float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z;
-                float lo = (i == 0 ? centre.x : i == 1 ? centre.y : centre.z) - (i == 0 ? half.x : i == 1 ? half.y : half.z);
-                float hi = lo + 2 * (i == 0 ? half.x : i == 1 ? half.y : half.z);
-                if (Math.Abs(di) < 1e-9f) { if (oi < lo || oi > hi) return null; continue; }
-                float t1 = (lo - oi) / di, t2 = (hi - oi) / di;
+                float lo = mid[i] - size[i], hi = mid[i] + size[i];
+                if (Math.Abs(way[i]) < 1e-9f) { if (origin[i] < lo || origin[i] > hi) return null; continue; }
+                float t1 = (lo - origin[i]) / way[i], t2 = (hi - origin[i]) / way[i];
                 near = Math.Max(near, Math.Min(t1, t2));
                 far = Math.Min(far, Math.Max(t1, t2));
             }
