@@ -35,7 +35,11 @@ public static class Commands
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        if (words[0] == "wait") Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+        if (words[0] == "wait")
+        {
+            if (float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Engine.Run(seconds);
+            else Console.WriteLine("not a value: " + words[1]);
+        }
         else if (words[0] == "look") Look();
         else if (words[0] == "quit") Engine.Quit();
         else if (words[0] == "load")
@@ -87,8 +91,13 @@ public static class Commands
                 object[] values = parameters.Length == args.Length
                     ? args.Select((a, i) => Value(a, parameters[i].ParameterType)).ToArray()
                     : new object[] { string.Join(" ", args) };
-                method.Invoke(target, values);
+                object answer = method.Invoke(target, values);
+                if (method.ReturnType != typeof(void)) Console.WriteLine(Convert.ToString(answer, CultureInfo.InvariantCulture));
             }
+        }
+        catch (Exception e) when (e is FormatException or OverflowException or InvalidCastException or ArgumentException)
+        {
+            Console.WriteLine("not a value: " + string.Join(" ", args));
         }
         catch (TargetInvocationException e)
         {

@@ -134,6 +134,10 @@ public static class Scenes
         Dictionary<string, GameObject> panel = gc.Menus.ToDictionary(m => m.name);
         gc.Tasks = new[] { Make("DailyTasks", panel["Tasks"]), Make("GameAch", panel["Tasks"], false) };
         Label("Title", panel["SeasonSelection"], "Glasgow");
+        Label("Title", panel["MainMenu"], "Main menu");
+        Label("Title", panel["Tasks"], "Tasks");
+        Label("Title", gc.Tasks[0], "Daily tasks");
+        Label("Title", gc.Tasks[1], "Achievements");
 
         GameObject missions = panel["MissionSelection"];
         ui.SecondaryMissionBtn = Press("Secondary", missions);
@@ -278,6 +282,7 @@ public static class Scenes
         };
         guns.GrenadeCount = 2;
         guns.CashToBuyGrenade = 100;
+        guns.ref_GunStoreUI = storeUI;
         Make("GamePlayController").AddComponent<GamePlayController>();
         Make("AdsManager").AddComponent<AdsManager>();
     }

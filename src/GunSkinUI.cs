@@ -33,6 +33,7 @@ public class GunSkinUI : MonoBehaviour {
 				if(Price <= PlayerPrefs.GetInt("total_cash")){
 					//update the cash
 					PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash") - Price);
+					ref_GunStoreUIController.UpdateCashText();
 					PlayerPrefs.SetString(stats.GunName+"_Skin","ApplySkin");
 					//Open a Sucess Message
 					ref_GunStoreUIController.OpenPurchasePopUp(stats.GunName,"SKIN");

@@ -86,10 +86,13 @@ public class MenuTests
             Assert.True(Shown(panel), button);
             Assert.False(Shown("MainMenu"), button);
             game.Do("ButtonClickActions.actionOfButton back_to_main");
-            Assert.True(Shown("MainMenu"));
+            Assert.Contains("Canvas/MainMenu/Title", game.Screen());
         }
-        game.Do("ButtonClickActions.actionOfButton game_tasks", "ButtonClickActions.actionOfButton achievements");
-        Assert.True(Shown("GameAch") && !Shown("DailyTasks"));
+        game.Do("ButtonClickActions.actionOfButton game_tasks");
+        Assert.Contains("Canvas/Tasks/DailyTasks/Title", game.Screen());
+        game.Do("ButtonClickActions.actionOfButton achievements");
+        Assert.Contains("Canvas/Tasks/GameAch/Title", game.Screen());
+        Assert.DoesNotContain("DailyTasks", game.Screen());
         game.Do("ButtonClickActions.actionOfButton daily_tasks");
         Assert.True(Shown("DailyTasks") && !Shown("GameAch"));
         game.Do("ButtonClickActions.actionOfButton GunStore", "ButtonClickActions.actionOfButton back");
@@ -107,6 +110,15 @@ public class MenuTests
         game.Do("ButtonClickActions.actionOfButton leaderboard");
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
         Assert.False(Shown("Canvas"));
+    }
+
+    [Fact]
+    public void MistypedValuesAreAnsweredAndTheGameGoesOn()
+    {
+        using Launch game = new Launch();
+        game.Do("MessageBoxSady.UpdateMessage well done", "wait x", "ButtonClickActions.actionOfButton cash");
+        Assert.Contains("not a value: well done\nnot a value: x\n", game.Output);
+        Assert.Equal(50, PlayerPrefs.GetInt("total_cash"));
     }
 
     [Fact]

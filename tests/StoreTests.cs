@@ -92,10 +92,14 @@ public class StoreTests
         store.ConsumeGrenade();
         Assert.Equal(0, store.GetGrenadeCount());
         Assert.Equal((120f, 0f), (store.GetGunTime("M4"), store.GetGunTime("AK47")));
-        Assert.Equal((300, 0), (store.GetSkinPrice("M4"), store.GetSkinPrice("Barrett")));
-        game.Do("ButtonClickActions.actionOfButton StorePage", "GunStoreController.OpenRewardVideoCallBack");
+        Assert.Equal(0, store.GetSkinPrice("Barrett"));
+        int before = game.Output.Length;
+        game.Do("GunStoreController.GetSkinPrice M4");
+        Assert.Equal("300", game.Output.Substring(before).Trim());
+        game.Find<GameController>().UpdateCash(120);
+        game.Do("GunStoreController.OpenRewardVideoCallBack");
         Assert.Contains("Canvas/EarnedCash/Text: \"500 cash earned\"", game.Screen());
-        Assert.Equal(500, PlayerPrefs.GetInt("total_cash"));
+        Assert.Contains("Canvas/Cash: \"620\"", game.Screen());
     }
 
     [Fact]
@@ -114,6 +118,7 @@ public class StoreTests
         game.Find<GameController>().UpdateCash(1000);
         game.Do("GunSkinUI.SkinBuy");
         Assert.Equal((700, "ApplySkin"), (PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetString("M4_Skin")));
+        Assert.Contains("Canvas/Cash: \"700\"", game.Screen());
         Assert.Contains("Canvas/Purchased/Text: \"SKIN Purchases on M4\"", game.Screen());
         Assert.DoesNotContain("Canvas/SkinPage/Buy", game.Screen());
 
