@@ -37,7 +37,7 @@ public static class Commands
         if (words.Length == 0) return;
         if (words[0] == "wait")
         {
-            if (float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Engine.Run(seconds);
+            if (float.TryParse(words[1], CultureInfo.InvariantCulture, out float seconds)) Engine.Run(seconds);
             else Console.WriteLine("not a value: " + words[1]);
         }
         else if (words[0] == "look") Look();
