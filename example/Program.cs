@@ -50,7 +50,8 @@ public static class Commands
         }
         else if (words[0].Contains('.'))
         {
-            Press(words[0].Substring(0, words[0].LastIndexOf('.')), words[0].Substring(words[0].LastIndexOf('.') + 1), words.Skip(1).ToArray());
+            int dot = words[0].LastIndexOf('.');
+            Press(words[0].Substring(0, dot), words[0].Substring(dot + 1), words.Skip(1).ToArray());
             Engine.Frame();
         }
         else Console.WriteLine("unknown command: " + line);
@@ -65,8 +66,9 @@ public static class Commands
             return;
         }
         const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
-        MethodInfo method = type.GetMethods(flags).FirstOrDefault(m => m.Name == member && m.GetParameters().Length == args.Length)
-            ?? type.GetMethods(flags).FirstOrDefault(m => m.Name == member && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string));
+        MethodInfo[] methods = type.GetMethods(flags);
+        MethodInfo method = methods.FirstOrDefault(m => m.Name == member && m.GetParameters().Length == args.Length)
+            ?? methods.FirstOrDefault(m => m.Name == member && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string));
         FieldInfo field = type.GetField(member, flags);
         if (method == null && (field == null || args.Length != 1))
         {
