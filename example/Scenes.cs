@@ -350,8 +350,9 @@ public static class Scenes
         Box(poacher, new Vector3(0, 1, 0), new Vector3(1, 2, 1));
         poacher.AddComponent<CharacterDamage>();
 
-        // The sniper shot: the bullet is ignored by rays and measures from its place in the shot.
-        GameObject shot = Make("SniperShot", new Vector3(0, 0, 10));
+        // The sniper shot aims across the field at the deer's side; the bullet is ignored by rays.
+        GameObject shot = Make("SniperShot", new Vector3(-20, 0, 40));
+        shot.transform.localEulerAngles = new Vector3(0, 90, 0);
         GameObject bullet = Make("Bullet", shot);
         bullet.layer = 2;
         bullet.transform.localPosition = new Vector3(0, 1, 0);
@@ -386,6 +387,7 @@ public static class Scenes
         foreach (string clip in new[] { "walk", "run", "idle", "attack" }) clips.AddClip(new AnimationClip(clip), clip);
         Animal animal = g.AddComponent<Animal>();
         animal.TypeOfAnimal = kind;
+        animal.walkRadius = 15;
         animal.walkAnim = new[] { "walk" };
         animal.runAnim = new[] { "run" };
         animal.idleAnim = new[] { "idle" };

@@ -110,6 +110,10 @@ public class Animal : MonoBehaviour
                 randDirection += this.transform.position;
             }
         }
+        else
+        {
+            randDirection += this.transform.position;
+        }
         // Area mask 1 limits sampling to the first nav mesh area. On failure the hit position is
         // infinite, which move() checks for.
         NavMesh.SamplePosition(randDirection, out hit, walkRadius, 1); // Pick random pos from our Unit Radius.
@@ -152,8 +156,7 @@ public class Animal : MonoBehaviour
     {
         path =  new NavMeshPath();
         currTarget = getPos(); //lets get the targets position.
-        // An infinite x means SamplePosition found no point, so it retries at once; a run of
-        // failures nests coroutines in the same frame.
+        // An infinite x means SamplePosition found no point, so it retries on the next frame.
         if (currTarget.x != Mathf.Infinity)  //MEasures infinity in floats.
         {
             agent.SetDestination(currTarget);
@@ -173,6 +176,7 @@ public class Animal : MonoBehaviour
         }
         else
         {
+            yield return null;
             StartCoroutine(move());
         }
     }

@@ -43,11 +43,11 @@ public class Bullet_Preset_Controller : MonoBehaviour
 
     void Update()
     {
-        // Casts along world forward, not the bullet's own facing, from the local position. Each
-        // hit overwrites Distance, which sets bullet speed and the phase thresholds below.
-        if (Physics.Raycast(transform.localPosition, Vector3.forward, out Hit))
+        // Casts along the bullet's own facing until a tagged target is found; that hit's Distance
+        // sets bullet speed and the phase thresholds below.
+        if (!StartCam && Physics.Raycast(transform.position, transform.forward, out Hit))
         {
-            Debug.DrawLine(transform.localPosition, Hit.transform.position);
+            Debug.DrawLine(transform.position, Hit.transform.position);
             print(Hit.collider.gameObject.name);
 
             Distance = Hit.distance;
@@ -64,7 +64,7 @@ public class Bullet_Preset_Controller : MonoBehaviour
             }
         }
 
-        if (StartCam && Physics.Raycast(transform.position, Vector3.forward, out Hit))
+        if (StartCam && Physics.Raycast(transform.position, transform.forward, out Hit))
         {
             // Between 25% and 95% of the first measured distance: ramp time back toward normal
             // speed with blur on; e.g. a 100 m shot has this phase from 25 to 95 m away.

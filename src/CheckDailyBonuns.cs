@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Decides on launch whether the daily bonus popup opens, and keeps the saved day index and last
@@ -18,17 +19,17 @@ public class CheckDailyBonuns : MonoBehaviour {
         // as first and reopens the popup.
         if(!PlayerPrefs.HasKey("HasLogin")) {
             print("user has login first time");
-            PlayerPrefs.SetString("LoginDayTime",temp.ToString());
+            PlayerPrefs.SetString("LoginDayTime",temp.ToString(CultureInfo.InvariantCulture));
             print("use is login first time . give reward");
             ShowDailyBonusPopUp();
             ShowRewardButton();
         }
 
         else {
-            print("pprevious time is :  "+ Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime")));
-            // Elapsed time since the last reward. Both ends use local time and DateTime.ToString,
-            // so the parse depends on the device culture.
-            TimeSpan temp1 = temp - Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"));
+            print("pprevious time is :  "+ Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture));
+            // Elapsed time since the last reward. Both ends use local time, written and read in the
+            // invariant culture, so a change of device language or region doesn't change the parse.
+            TimeSpan temp1 = temp - Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture);
             print("time difference is : " + temp1.Hours+ " dfsd"+temp1.TotalHours+"days : "+temp1.TotalDays);
             // TotalDays > 1 matches TotalHours > 24, so a gap of exactly 24 hours does not open
             // the popup.
@@ -88,6 +89,6 @@ public class CheckDailyBonuns : MonoBehaviour {
 
     public void ResetTime() {
         DateTime temp = System.DateTime.Now;
-        PlayerPrefs.SetString("LoginDayTime", temp.ToString());
+        PlayerPrefs.SetString("LoginDayTime", temp.ToString(CultureInfo.InvariantCulture));
     }
 }

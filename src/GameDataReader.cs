@@ -116,9 +116,9 @@ public class GameDataReader : MonoBehaviour
                 }
 
                 else if (levelInfoNode.Name.Equals("time")){
-                 // float.Parse uses the current culture, so a decimal "90.5" can fail or misread
-                 // on devices whose culture uses a comma separator.
-                 LevelTime = float.Parse(levelInfoNode.InnerText);
+                 // Read in the invariant culture, so a decimal "90.5" reads the same on devices
+                 // whose culture uses a comma separator.
+                 LevelTime = float.Parse(levelInfoNode.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 else if(levelInfoNode.Name.Equals("target")){

@@ -310,17 +310,19 @@ public class GameUp : MonoBehaviour
             timer += Time.deltaTime;
             if (timer >= 0.5f)
             {
+                timer = 0;
                 xpBoost++;
                 // Divides by nextTargetXp, so a zero target would give an infinite or NaN fill.
                 xpBar.fillAmount = xpBoost * 1.0f / GameC.nextTargetXp;
                 XPReward.text = "LvL " + GameC.currentLvl.ToString();
                 XPNeededTxt.text = xpBoost.ToString() + "/" + GameC.nextTargetXp.ToString();
-                // Reaching the level target stops the bar and plays the particles, and the Collect
-                // button then stays hidden unless the next check also passes in the same tick.
+                // Reaching the level target stops the bar, plays the particles and shows the
+                // Collect button.
                 if (xpBoost >= GameC.nextTargetXp)
                 {
                     xpBar.fillAmount = 1;
                     isBoost = false;
+                    CollectButtton.SetActive(true);
                     LvLParticles.Play(true);
                     XPReward.text = "LvL " + GameC.currentLvl.ToString();
                 }

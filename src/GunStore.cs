@@ -93,10 +93,10 @@ public class GunStore : MonoBehaviour {
         if (gunType.Equals("Rifle"))
         {
             PlayerPrefs.SetString("CurrentGunType", "Rifle");
-            // Selecting the rifle tab always overwrites the equipped rifle with MP5.
-            PlayerPrefs.SetString("Rifle_CurrentGunName", "MP5");
+            // Shows the equipped rifle, or MP5 while none is ("NAN").
+            string gunName = PlayerPrefs.GetString("Rifle_CurrentGunName");
                 
-                openGunName(PlayerPrefs.GetString("Rifle_CurrentGunName"));
+                openGunName(gunName == "NAN" ? "MP5" : gunName);
 
 
         }

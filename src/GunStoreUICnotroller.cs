@@ -90,7 +90,7 @@ public class GunStoreUICnotroller : MonoBehaviour
     {
         foreach (GunStoreController.GunStats stat in GunStoreController.Instance.AllGunsStat)
         {
-            float Time = GunStoreController.Instance.GetGunTime(stat.GunName);
+            float Time = Mathf.Round(GunStoreController.Instance.GetGunTime(stat.GunName));
 
             float Minutes = Mathf.Floor(Time / 60);
             float Seconds = Time % 60;

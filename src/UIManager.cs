@@ -277,12 +277,7 @@ public class UIManager : MonoBehaviour
         PlayerPrefs.SetInt("GoldReward", gold);
         PlayerPrefs.SetInt("XpReward",xp);
         GameObject loader = Instantiate(LoadingObj) as GameObject;
-        // Only the Primary series starts a scene load; for other series the loader is created
-        // without loading.
-        if(PlayerPrefs.GetString("GPSeries") =="Primary"){
-            loader.GetComponent<Loading>().LoadScene("GamePlay");
-
-        }
+        loader.GetComponent<Loading>().LoadScene("GamePlay");
         loader.gameObject.transform.SetParent(GC.gameObject.transform, false);
         PlayerPrefs.SetFloat("Timer", PlayerPrefs.GetFloat("Timer") + Time.timeSinceLevelLoad);
 

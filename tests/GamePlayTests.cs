@@ -22,6 +22,7 @@ public class GamePlayTests
     {
         using Launch game = Play();
         Vector3 start = Beast("Bear").transform.position;
+        Assert.True(Vector3.Distance(start, Beast("Bear").currTarget) <= 15);
         game.Do("wait 20");
         Assert.True(Vector3.Distance(start, Beast("Bear").transform.position) > 0.5f);
         Assert.True(Beast("Bear").GetComponent<Animation>().IsPlaying("walk"));
@@ -45,6 +46,15 @@ public class GamePlayTests
         Animal idle = Engine.Objects.Select(g => g.GetComponent<Animal>()).First(a => a != null && a.isStop);
         Assert.True(idle.GetComponent<Animation>().IsPlaying("idle"));
         Assert.Equal(0, idle.agent.speed);
+    }
+
+    [Fact]
+    public void AnimalWithNoGroundInReachTriesAgainNextFrame()
+    {
+        using Launch game = new Launch();
+        SceneManager.sceneLoaded += (scene, mode) => Beast("Rabbit").transform.position += Vector3.up * 50;
+        game.Do("UIManager.PlayGame", "wait 1");
+        Assert.Equal(Mathf.Infinity, Beast("Rabbit").currTarget.x);
     }
 
     [Fact]
@@ -81,11 +91,12 @@ public class GamePlayTests
         game.Do("wait 2");
         Assert.True(cam.GetComponent<MotionBlur>().enabled);
         Vector3 before = cam.transform.position - bullet.transform.position;
-        game.Do("wait 60");
+        game.Do("wait 8");
         Assert.True(bullet.Explosion.activeSelf);
         Assert.Contains("Body", game.Output);
         Assert.True(Vector3.Distance(before, cam.transform.position - bullet.transform.position) > 0.01f);
-        game.Do("wait 90");
+        Assert.Equal(0.5f, Time.timeScale);
+        game.Do("wait 6");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(bullet == null && cam == null);
     }

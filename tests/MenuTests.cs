@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Xml;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -30,11 +32,27 @@ public class MenuTests
         Assert.True(part.Length > 0 && part.Length < 20 && "Hunt 2 deer before the time runs out".StartsWith(part), part);
     }
 
+    static void InCulture(string name, Action run)
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(name);
+        try { run(); } finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    [Fact]
+    public void LevelTimeReadsTheSameInEveryCulture()
+    {
+        XmlDocument level = new XmlDocument();
+        level.LoadXml("<Level><time>90.5</time></Level>");
+        InCulture("de-DE", () => Assert.Equal(90.5f, new GameDataReader.Levels(level.DocumentElement).LevelTime));
+    }
+
     [Fact]
     public void DailyBonusIsCollectedOncePerDay()
     {
-        using (Launch first = new Launch())
+        InCulture("en-US", () =>
         {
+            using Launch first = new Launch();
             Assert.Contains("Canvas/DailyBonus/Day1: button\n", first.Screen());
             Assert.Contains("Canvas/DailyBonus/Day2: button (disabled)", first.Screen());
             first.Do("DailyBonusUiController.RewardCollected_Day1");
@@ -44,12 +62,13 @@ public class MenuTests
             Assert.Contains("Canvas/DailyBonus/Day1/Collected: image collected", screen);
             Assert.Contains("[sound] coins", first.Output);
             first.Do("quit");
-        }
-        using (Launch sameDay = new Launch(keepPrefs: true))
+        });
+        InCulture("en-GB", () =>
         {
+            using Launch sameDay = new Launch(keepPrefs: true);
             Assert.DoesNotContain("DailyBonus", sameDay.Screen());
-        }
-        using (Launch nextDay = new Launch(keepPrefs: true, () => Launch.Prefs(("LoginDayTime", DateTime.Now.AddHours(-25).ToString()))))
+        });
+        using (Launch nextDay = new Launch(keepPrefs: true, () => Launch.Prefs(("LoginDayTime", DateTime.Now.AddHours(-25).ToString(CultureInfo.InvariantCulture)))))
         {
             Assert.Contains("Canvas/DailyBonus/Day2: button\n", nextDay.Screen());
             Assert.Contains("Canvas/DailyBonus/Day1/Collected: image collected", nextDay.Screen());
@@ -59,7 +78,7 @@ public class MenuTests
     [Fact]
     public void DailyBonusWrapsAfterDaySeven()
     {
-        using Launch game = new Launch(before: () => Launch.Prefs(("HasLogin", 0), ("CurrentGiftCollected", 6), ("LoginDayTime", DateTime.Now.AddDays(-2).ToString())));
+        using Launch game = new Launch(before: () => Launch.Prefs(("HasLogin", 0), ("CurrentGiftCollected", 6), ("LoginDayTime", DateTime.Now.AddDays(-2).ToString(CultureInfo.InvariantCulture))));
         game.Do("DailyBonusUiController.RewardCollected_Day7");
         Assert.Equal(500, PlayerPrefs.GetInt("total_cash"));
         Assert.Equal(0, PlayerPrefs.GetInt("CurrentGiftCollected"));
@@ -228,12 +247,12 @@ public class MenuTests
     }
 
     [Fact]
-    public void OnlyPrimaryLevelsLoadTheGame()
+    public void SecondaryLevelsLoadTheGameToo()
     {
         using Launch game = new Launch();
         game.Do("UIManager.Draw Secondary", "UIManager.PlayGame");
         Assert.Equal(375, PlayerPrefs.GetInt("CashReward"));
-        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

@@ -1,12 +1,13 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
 public class ResultTests
 {
-    static void MissionResult(string status)
+    static void MissionResult(string status, int xp = 10)
     {
-        Launch.Prefs(("HasLogin", 0), ("LoginDayTime", System.DateTime.Now.ToString()), ("GameStatus", status), ("PlayerGameScore", 1400),
-            ("LevelBonus", 700), ("CashReward", 125), ("GoldReward", 5), ("XpReward", 10));
+        Launch.Prefs(("HasLogin", 0), ("LoginDayTime", System.DateTime.Now.ToString(CultureInfo.InvariantCulture)), ("GameStatus", status), ("PlayerGameScore", 1400),
+            ("LevelBonus", 700), ("CashReward", 125), ("GoldReward", 5), ("XpReward", xp));
     }
 
     [Fact]
@@ -16,6 +17,7 @@ public class ResultTests
         game.Do("wait 2");
         string counting = game.Find<GameUp>().ScoreTxt.text;
         Assert.True(int.Parse(counting) > 0 && int.Parse(counting) < 1400, counting);
+        Assert.Equal("4/100", game.Find<GameUp>().XPNeededTxt.text);
         game.Do("wait 8");
         string screen = game.Screen();
         Assert.Contains("Canvas/GameUp/Score/Value: \"1400\"", screen);
@@ -31,6 +33,16 @@ public class ResultTests
         Assert.Equal((125, 5, 1400, 10), (PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetInt("total_gold"), PlayerPrefs.GetInt("total_score"), PlayerPrefs.GetInt("total_xp")));
         Assert.False(PlayerPrefs.HasKey("GameStatus") || PlayerPrefs.HasKey("CashReward"));
         Assert.DoesNotContain("GameUp", game.Screen());
+    }
+
+    [Fact]
+    public void XpPastTheLevelTargetStillOffersCollect()
+    {
+        using Launch game = new Launch(before: () => MissionResult("GameUp", 310));
+        game.Do("wait 160");
+        string screen = game.Screen();
+        Assert.Contains("Canvas/GameUp/Reward/XP: \"300/300\"", screen);
+        Assert.Contains("Canvas/GameUp/Collect: button", screen);
     }
 
     [Fact]

@@ -30,8 +30,11 @@ public class StoreTests
         Assert.Contains("Canvas/GunStore/Buy: button equipped", game.Screen());
         game.Do("GunStore.buyGun");
         Assert.Contains("Canvas/NotEnoughGold/Title: \"Already Equiped\"", game.Screen());
+        game.Do("DialogBox.Yes", "GunStore.openGunType Rifle");
+        Assert.Equal("M4", PlayerPrefs.GetString("Rifle_CurrentGunName"));
+        Assert.Contains("Canvas/GunStore/Name: \"M4\"", game.Screen());
 
-        game.Do("DialogBox.Yes", "GunStore.getDataForGun Rifle AK47", "GunStore.buyGun");
+        game.Do("GunStore.getDataForGun Rifle AK47", "GunStore.buyGun");
         Assert.Contains("Canvas/NotEnoughGold/Title: \"Insufficient Gold\"", game.Screen());
     }
 
