@@ -13,13 +13,13 @@ public class CheckDailyBonuns : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        DateTime  temp = System.DateTime.Now;
+        DateTime  now = System.DateTime.Now;
 
         // "HasLogin" is written only once a reward is collected, so until then every launch counts
         // as first and reopens the popup.
         if(!PlayerPrefs.HasKey("HasLogin")) {
             print("user has login first time");
-            PlayerPrefs.SetString("LoginDayTime",temp.ToString(CultureInfo.InvariantCulture));
+            PlayerPrefs.SetString("LoginDayTime",now.ToString(CultureInfo.InvariantCulture));
             print("use is login first time . give reward");
             ShowDailyBonusPopUp();
             ShowRewardButton();
@@ -29,11 +29,11 @@ public class CheckDailyBonuns : MonoBehaviour {
             print("pprevious time is :  "+ Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture));
             // Elapsed time since the last reward. Both ends use local time, written and read in the
             // invariant culture, so a change of device language or region doesn't change the parse.
-            TimeSpan temp1 = temp - Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture);
-            print("time difference is : " + temp1.Hours+ " dfsd"+temp1.TotalHours+"days : "+temp1.TotalDays);
+            TimeSpan elapsed = now - Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture);
+            print("time difference is : " + elapsed.Hours+ " dfsd"+elapsed.TotalHours+"days : "+elapsed.TotalDays);
             // TotalDays > 1 matches TotalHours > 24, so a gap of exactly 24 hours does not open
             // the popup.
-            if (temp1.TotalHours>24 || temp1.TotalDays>1) {
+            if (elapsed.TotalHours>24 || elapsed.TotalDays>1) {
                 print("it is login after 24 hours");
                 ShowDailyBonusPopUp();
                 ShowRewardButton();
@@ -64,23 +64,23 @@ public class CheckDailyBonuns : MonoBehaviour {
     }
 
     public int CurrentGiftStatus() {
-        int temp = PlayerPrefs.GetInt("CurrentGiftCollected",0);
-        print("current gift status is : " + temp);
-        return temp;
+        int giftsCollected = PlayerPrefs.GetInt("CurrentGiftCollected",0);
+        print("current gift status is : " + giftsCollected);
+        return giftsCollected;
     }
 
     /// <summary>
-    /// The index is incremented before the wrap test, so temp is the day just collected. After day
-    /// seven (temp 6) it goes back to 0.
+    /// The index is incremented before the wrap test, so giftsCollected is the day just
+    /// collected. After day seven (giftsCollected 6) it goes back to 0.
     /// </summary>
     public void RewardCollected(int reward) {
         PlayerPrefs.SetInt("HasLogin", 0);
-        int temp = PlayerPrefs.GetInt("CurrentGiftCollected",0);
-        PlayerPrefs.SetInt("CurrentGiftCollected", (temp+1));
+        int giftsCollected = PlayerPrefs.GetInt("CurrentGiftCollected",0);
+        PlayerPrefs.SetInt("CurrentGiftCollected", (giftsCollected+1));
 
         gameObject.GetComponent<GameController>().UpdateCash(reward);
 
-        if (temp >= 6) {
+        if (giftsCollected >= 6) {
             PlayerPrefs.SetInt("CurrentGiftCollected", 0);
         }
         // Resets the 24 hour window from the moment of collection, not from the launch.
@@ -88,7 +88,7 @@ public class CheckDailyBonuns : MonoBehaviour {
     }
 
     public void ResetTime() {
-        DateTime temp = System.DateTime.Now;
-        PlayerPrefs.SetString("LoginDayTime", temp.ToString(CultureInfo.InvariantCulture));
+        DateTime now = System.DateTime.Now;
+        PlayerPrefs.SetString("LoginDayTime", now.ToString(CultureInfo.InvariantCulture));
     }
 }

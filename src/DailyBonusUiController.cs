@@ -23,7 +23,7 @@ public class DailyBonusUiController : MonoBehaviour {
     void Awake() {
         refCheckDailyBonus = FindObjectOfType<CheckDailyBonuns>();
         if (refCheckDailyBonus != null) {
-            int temp = refCheckDailyBonus.CurrentGiftStatus();
+            int giftsCollected = refCheckDailyBonus.CurrentGiftStatus();
 
             // All buttons start locked. ActiveRewardImage later unlocks only the current day.
             for (int i = 0; i < 7; i++) {
@@ -37,8 +37,8 @@ public class DailyBonusUiController : MonoBehaviour {
             }
 
             // Marks the days already collected. For example, 3 collected marks days 1 to 3.
-            if (temp != 0) {
-                for (int i = 0; i < temp; i++) {
+            if (giftsCollected != 0) {
+                for (int i = 0; i < giftsCollected; i++) {
                     RewardImages[i].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
                 }
 
@@ -144,13 +144,13 @@ public class DailyBonusUiController : MonoBehaviour {
     }
 
     public void ShowCoins_Effect_And_Sound(int id) {
-        GameObject temp1 = Instantiate(CoinsEffect) as GameObject;
+        GameObject coinsEffect = Instantiate(CoinsEffect) as GameObject;
         // Parenting with worldPositionStays false puts the effect at the button's local origin. It
         // is destroyed after three seconds.
-        temp1.transform.SetParent(RewardImages[id].gameObject.transform, false);
+        coinsEffect.transform.SetParent(RewardImages[id].gameObject.transform, false);
         AudioSource.PlayClipAtPoint(CoinSound, Camera.main.transform.position);
         print("particle has been shown");
-        Destroy(temp1,3);
+        Destroy(coinsEffect,3);
     }
 
     /// <summary>

@@ -102,10 +102,10 @@ public class InGameController : MonoBehaviour
     public void ChangeWeapon()
     {
         //it will get the current name and return the next gun name
-        string temp = inputcontroller.GetNextGunNumber();
+        string nextGunName = inputcontroller.GetNextGunNumber();
         for (int i = 0; i < playerweapons.weaponOrder.Length; i++)
         {
-            if (playerweapons.weaponOrder[i].gameObject.name.Equals(temp))
+            if (playerweapons.weaponOrder[i].gameObject.name.Equals(nextGunName))
             {
                 WeaponIndex = i;
                 print("found");

@@ -311,8 +311,8 @@ public class UIManager : MonoBehaviour
         {
             
             currentDate = System.DateTime.Now;
-            long temp = Convert.ToInt64(PlayerPrefs.GetString("DailyMissionTime"));
-            DateTime oldDate = DateTime.FromBinary(temp);
+            long savedTime = Convert.ToInt64(PlayerPrefs.GetString("DailyMissionTime"));
+            DateTime oldDate = DateTime.FromBinary(savedTime);
             Difference = currentDate.Subtract(oldDate);
             // E.g. 86400 saved and 3600 s elapsed gives 82800 s left; a long absence can go
             // negative, which Update turns into a reset on the next frame.
