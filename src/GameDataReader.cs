@@ -27,7 +27,7 @@ public class GameDataReader : MonoBehaviour
            for(int i=0;i<gunNode.ChildNodes.Count;i++){
 				XmlNode gunInfoNode=gunNode.ChildNodes.Item(i);
                 if (gunInfoNode.Name.Equals("name")){
-                 Name = gunInfoNode.InnerText.ToString();
+                 Name = gunInfoNode.InnerText;
                 }
                 else if (gunInfoNode.Name.Equals("price_value"))
                 {
@@ -35,7 +35,7 @@ public class GameDataReader : MonoBehaviour
                 }
                 else if (gunInfoNode.Name.Equals("price_type"))
                 {
-                    PriceType = gunInfoNode.InnerText.ToString();
+                    PriceType = gunInfoNode.InnerText;
                 }
                 else if (gunInfoNode.Name.Equals("clip"))
                 {
@@ -85,7 +85,7 @@ public class GameDataReader : MonoBehaviour
                 }
 
                 else if (levelInfoNode.Name.Equals("objective")){
-                 Objective = levelInfoNode.InnerText.ToString();
+                 Objective = levelInfoNode.InnerText;
                 }
 
                 else if (levelInfoNode.Name.Equals("reward_gold")){
@@ -95,7 +95,7 @@ public class GameDataReader : MonoBehaviour
                  CashReward = int.Parse(levelInfoNode.InnerText);
                 }
                 else if (levelInfoNode.Name.Equals("gun")){
-                 Gun = levelInfoNode.InnerText.ToString();
+                 Gun = levelInfoNode.InnerText;
                 }
                 else if (levelInfoNode.Name.Equals("xp")){
                  Xp = int.Parse(levelInfoNode.InnerText);
@@ -122,10 +122,10 @@ public class GameDataReader : MonoBehaviour
                 }
 
                 else if(levelInfoNode.Name.Equals("target")){
-                    MainTarget = levelInfoNode.InnerText.ToString();
+                    MainTarget = levelInfoNode.InnerText;
                 }
                 else if(levelInfoNode.Name.Equals("gun_type")){
-                    GunType = levelInfoNode.InnerText.ToString();
+                    GunType = levelInfoNode.InnerText;
                 }
 			}
 

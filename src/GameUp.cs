@@ -85,7 +85,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)score, 700 * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, score, 700 * Time.deltaTime);
             totalScore = (int)tempVal;
             ScoreTxt.text = totalScore.ToString();
             yield return null;
@@ -106,7 +106,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)bonus, 700 * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, bonus, 700 * Time.deltaTime);
             totalBonus = (int)tempVal;
             BonusRewardCash.text = totalBonus.ToString();
             yield return null;
@@ -126,7 +126,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)RewardCash, 700 * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, RewardCash, 700 * Time.deltaTime);
             TotalCashReward = (int)tempVal;
             LevelRewardCash.text = TotalCashReward.ToString();
             yield return null;
@@ -210,7 +210,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)score, 700 * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, score, 700 * Time.deltaTime);
             totalScore = (int)tempVal;
             ScoreTxt.text = totalScore.ToString();
             yield return null;
@@ -228,7 +228,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)bonus, 700 * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, bonus, 700 * Time.deltaTime);
             totalBonus = (int)tempVal;
             BonusRewardCash.text = totalBonus.ToString();
             yield return null;

@@ -9,9 +9,6 @@ public class PlayerPositionSwitcher : MonoBehaviour {
 	void Awake(){
 		int rand = Random.Range(0,randomPoints.Length);
 		this.transform.position = randomPoints[rand].position;
-		this.transform.localEulerAngles = 
-		new Vector3(randomPoints[rand].localEulerAngles.x,
-		randomPoints[rand].localEulerAngles.y,
-		randomPoints[rand].localEulerAngles.z);
+		this.transform.localEulerAngles = randomPoints[rand].localEulerAngles;
 	}
 }

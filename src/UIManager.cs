@@ -393,7 +393,7 @@ public class UIManager : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		message = string.Empty;
 		OBJECTIVE.text = string.Empty;
-		foreach( char c in msg.ToCharArray()){
+		foreach( char c in msg){
 			message += c;
 			OBJECTIVE.text = message;
 			yield return new WaitForSeconds (0.01f);
