@@ -34,7 +34,7 @@ public class GameUp : MonoBehaviour
     public AudioSource audioSource,audioSource2;
     public AudioClip LevelTitle, hitSound, TypeWriteSound;
     int totalScore, totalBonus, TotalCashReward;
-    float tempVal;
+    float countedValue;
 
     float timer;
     int counter = 1;
@@ -85,8 +85,8 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, score, 700 * Time.deltaTime);
-            totalScore = (int)tempVal;
+            countedValue = Mathf.MoveTowards(countedValue, score, 700 * Time.deltaTime);
+            totalScore = (int)countedValue;
             ScoreTxt.text = totalScore.ToString();
             yield return null;
         }
@@ -98,16 +98,16 @@ public class GameUp : MonoBehaviour
         BonusObject.SetActive(true);
         LeanTween.scale(BonusObject, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutBack);
 
-        // tempVal is shared by all three counters and must restart from zero before each one.
-        tempVal = 0;
+        // countedValue is shared by all three counters and must restart from zero before each one.
+        countedValue = 0;
         while (totalBonus != bonus)
         {
             if (!audioSource.isPlaying)
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, bonus, 700 * Time.deltaTime);
-            totalBonus = (int)tempVal;
+            countedValue = Mathf.MoveTowards(countedValue, bonus, 700 * Time.deltaTime);
+            totalBonus = (int)countedValue;
             BonusRewardCash.text = totalBonus.ToString();
             yield return null;
         }
@@ -119,15 +119,15 @@ public class GameUp : MonoBehaviour
         RewardPanel.SetActive(true);
         LeanTween.scale(RewardPanel, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutBack);
 
-        tempVal = 0;
+        countedValue = 0;
         while (TotalCashReward != RewardCash)
         {
             if(!audioSource.isPlaying)
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, RewardCash, 700 * Time.deltaTime);
-            TotalCashReward = (int)tempVal;
+            countedValue = Mathf.MoveTowards(countedValue, RewardCash, 700 * Time.deltaTime);
+            TotalCashReward = (int)countedValue;
             LevelRewardCash.text = TotalCashReward.ToString();
             yield return null;
         }
@@ -210,8 +210,8 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, score, 700 * Time.deltaTime);
-            totalScore = (int)tempVal;
+            countedValue = Mathf.MoveTowards(countedValue, score, 700 * Time.deltaTime);
+            totalScore = (int)countedValue;
             ScoreTxt.text = totalScore.ToString();
             yield return null;
         }
@@ -220,7 +220,7 @@ public class GameUp : MonoBehaviour
         BonusObject.SetActive(true);
         LeanTween.scale(BonusObject, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutBack);
 
-        tempVal = 0;
+        countedValue = 0;
         while(totalBonus != bonus)
         {
 
@@ -228,8 +228,8 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, bonus, 700 * Time.deltaTime);
-            totalBonus = (int)tempVal;
+            countedValue = Mathf.MoveTowards(countedValue, bonus, 700 * Time.deltaTime);
+            totalBonus = (int)countedValue;
             BonusRewardCash.text = totalBonus.ToString();
             yield return null;
         }
